@@ -3,6 +3,21 @@ using System;
 
 public class IGGameOverManager : MonoBehaviour
 {
+    public static IGGameOverManager _GOM;
+
+    void Awake()
+    {
+        _GOM = this;
+    }
+
+    /// <summary>
+    /// Hides the background that onComplete shows.
+    /// </summary>
+    public void GameOverPanelHide()
+    {
+        GameObject _back = GameObject.Find("_GameOverPanel_Background");
+        _back.GetComponent<SpriteRenderer>().enabled = false;
+    }
 
     // Use this for initialization
     void Start()

@@ -395,7 +395,7 @@ public class IGState : MonoBehaviour
     /// </summary>
     public static void Replay()
     {
-        GameOverManager._GOM.GameOverPanelHide();
+        IGGameOverManager._GOM.GameOverPanelHide();
 
     }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// 地图数据
+/// </summary>
+public class IGLevelMode
+{
+}

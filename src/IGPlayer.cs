@@ -1,0 +1,6 @@
+/// <summary>
+/// 玩家
+/// </summary>
+public class IGPlayer
+{
+}

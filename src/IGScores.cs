@@ -1,0 +1,6 @@
+/// <summary>
+/// 玩家的分数
+/// </summary>
+public class IGScores
+{
+}
