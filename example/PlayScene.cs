@@ -47,7 +47,7 @@ public static class PlayScene
 
     public static GameObject Asset(string path)
     {
-        var go = new GameObject();
+        var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
         Resources.Register(path, go);
         return go;
     }

@@ -172,7 +172,7 @@ namespace UnityEngine
             while (true)
             {
                 Component c = pendingAwake.FirstOrDefault(p => p.destroyed || p.go.asset || p.go.activeInHierarchy);
-                if (c == null) return;
+                if (c is null) return;
                 pendingAwake.Remove(c);
                 if (c.destroyed || c.go.asset) continue;
                 ((MonoBehaviour)c).awake = true;
@@ -260,7 +260,7 @@ namespace UnityEngine
         static bool Serialized(FieldInfo f)
         {
             Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly
                 && (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
                     || (t.IsValueType && t.Namespace == "UnityEngine"));
         }
@@ -293,7 +293,7 @@ namespace UnityEngine
             var go = obj as GameObject;
             var c = obj as Component;
             obj.destroyed = true;
-            if (go != null)
+            if (go is not null)
             {
                 foreach (Transform child in go.transform) DestroyNow(child.gameObject);
                 foreach (Component part in go.components) part.destroyed = true;
@@ -301,7 +301,7 @@ namespace UnityEngine
                 objects.Remove(go);
             }
             else if (c is Transform) c.destroyed = false;
-            else if (c != null) c.go.components.Remove(c);
+            else if (c is not null) c.go.components.Remove(c);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)

@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)

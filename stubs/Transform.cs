@@ -18,19 +18,19 @@ namespace UnityEngine
 
         public Vector3 lossyScale
         {
-            get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
+            get { return _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
         public Vector3 position
         {
-            get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
-            set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
+            get { return _parent is null ? localPosition : _parent.TransformPoint(localPosition); }
+            set { localPosition = _parent is null ? value : _parent.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
-            set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+            get { return _parent is null ? localRotation : _parent.rotation * localRotation; }
+            set { localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
         public Vector3 TransformPoint(Vector3 p)
@@ -56,16 +56,16 @@ namespace UnityEngine
                 SetParentLocal(value);
                 position = p;
                 rotation = r;
-                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
+                Vector3 ps = value is null ? Vector3.one : value.lossyScale;
                 localScale = new Vector3(ps.x == 0 ? s.x : s.x / ps.x, ps.y == 0 ? s.y : s.y / ps.y, ps.z == 0 ? s.z : s.z / ps.z);
             }
         }
 
         internal void SetParentLocal(Transform value)
         {
-            if (_parent != null) _parent.children.Remove(this);
+            if (_parent is not null) _parent.children.Remove(this);
             _parent = value;
-            if (value != null) value.children.Add(this);
+            if (value is not null) value.children.Add(this);
         }
 
         public Transform Find(string name)
