@@ -15,10 +15,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 
         public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
@@ -26,8 +24,7 @@ namespace UnityEngine
         public Renderer renderer { get { return go.renderer; } }
         public Camera camera { get { return go.camera; } }
         public ParticleSystem particleSystem { get { return go.particleSystem; } }
-        public ConstantForce constantForce { get { return go.constantForce; } }
-        public AudioSource audio { get { return go.audio; } }
+        public ConstantForce constantForce { get { return go.GetComponent<ConstantForce>(); } }
 
         // Copies the state that a clone must not share with its original.
         internal virtual void OnClone() { }
@@ -64,10 +61,7 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public sealed class Coroutine : YieldInstruction
-    {
-        internal bool done;
-    }
+    public sealed class Coroutine : YieldInstruction { }
 
     public class YieldInstruction { }
 

@@ -109,7 +109,6 @@ namespace UnityEngine
             {
                 if (r.done || !r.owner || !r.owner.gameObject.activeInHierarchy) { r.done = true; continue; }
                 if (r.resumeFrame > frameCount || r.resumeTime > Time.time + 1e-4f) continue;
-                if (r.waitFor != null && !r.waitFor.done) continue;
                 r.Step();
             }
             routines.RemoveAll(r => r.done);
@@ -260,7 +259,7 @@ namespace UnityEngine
         static bool Serialized(FieldInfo f)
         {
             Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly
+            return f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly
                 && (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
                     || (t.IsValueType && t.Namespace == "UnityEngine"));
         }
@@ -306,16 +305,16 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
-            var r = new Routine { owner = owner, name = name, handle = new Coroutine() };
+            var r = new Routine { owner = owner, name = name };
             r.stack.Push(routine);
             routines.Add(r);
             r.Step();
-            return r.handle;
+            return new Coroutine();
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, string name)
         {
-            foreach (Routine r in routines.Where(r => r.owner == owner && r.name == name)) r.Finish();
+            foreach (Routine r in routines.Where(r => r.owner == owner && r.name == name)) r.done = true;
         }
 
         // A coroutine: null or a number waits a frame, WaitForSeconds that much game time, and a
@@ -324,13 +323,10 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal string name;
-            internal Coroutine handle, waitFor;
             internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             internal int resumeFrame;
             internal float resumeTime;
             internal bool done;
-
-            internal void Finish() { done = true; handle.done = true; }
 
             internal void Step()
             {
@@ -339,16 +335,15 @@ namespace UnityEngine
                     IEnumerator top = stack.Peek();
                     bool more;
                     try { more = top.MoveNext(); }
-                    catch (Exception e) { Debug.LogError(e); Finish(); return; }
+                    catch (Exception e) { Debug.LogError(e); done = true; return; }
                     if (!more)
                     {
                         stack.Pop();
-                        if (stack.Count == 0) Finish();
+                        done = stack.Count == 0;
                         continue;
                     }
                     object y = top.Current;
                     if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
-                    waitFor = y as Coroutine;
                     resumeFrame = frameCount + 1;
                     resumeTime = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0;
                     return;

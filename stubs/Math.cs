@@ -75,11 +75,6 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-        public float eulerAnglesZ
-        {
-            get { double a = 2 * Math.Atan2(z, w) * 180 / Math.PI; return (float)((a % 360 + 360) % 360); }
-        }
-
         // The angle in degrees, 0 to 360, and the axis it turns about.
         public void ToAngleAxis(out float angle, out Vector3 axis)
         {
@@ -111,7 +106,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public Color(float r, float g, float b) : this(r, g, b, 1) { }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public struct Color32

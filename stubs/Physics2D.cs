@@ -94,7 +94,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
@@ -122,7 +121,7 @@ namespace UnityEngine
                     if (!c.enabled) continue;
                     float t = c.Cast(origin, d);
                     if (t < 0 || t > distance) continue;
-                    hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + d * t });
+                    hits.Add(new RaycastHit2D { collider = c, distance = t });
                 }
             }
             return hits.OrderBy(h => h.distance).ToArray();
@@ -139,28 +138,19 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 relativeVelocity;
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.rigidbody2D; } }
     }
 
     public struct JointMotor2D
     {
-        public float motorSpeed;
         public float maxMotorTorque;
     }
 
     public sealed class HingeJoint2D : Behaviour
     {
-        public Vector2 anchor;
         public Vector2 connectedAnchor;
-        public JointMotor2D motor;
-        public bool useMotor;
     }
 
     public sealed class HingeJoint : Component { }
 
-    public sealed class ConstantForce : Behaviour
-    {
-        public Vector3 force;
-    }
+    public sealed class ConstantForce : Behaviour { }
 }

@@ -17,8 +17,7 @@ namespace UnityEngine
             set { sortingLayerID = ProjectSettings.SortingLayerID(value); }
         }
 
-        public Material[] materials { get { return _materials; } set { _materials = value; } }
-        public Material material { get { return _materials[0]; } set { _materials[0] = value; } }
+        public Material[] materials { get { return _materials; } }
 
         internal override void OnClone()
         {

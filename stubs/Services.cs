@@ -8,17 +8,13 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -128,7 +124,6 @@ namespace UnityEngine
         public static void Quit() { Engine.quit = true; Debug.Log("[quit]"); }
         public static void OpenURL(string url) { Engine.Urls.Add(url); Debug.Log("[open url] " + url); }
         public static void LoadLevel(int index) { Engine.pendingLevel = index; }
-        public static void LoadLevel(string name) { Engine.pendingLevel = Engine.scenes.FindIndex(s => s.Key == name); }
     }
 
     public static class Debug

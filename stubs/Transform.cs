@@ -70,13 +70,7 @@ namespace UnityEngine
 
         public Transform Find(string name)
         {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t == null) return null;
-            }
-            return t;
+            return children.Find(c => c.name == name);
         }
 
         public void DetachChildren()
