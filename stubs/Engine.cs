@@ -288,10 +288,11 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
-            if (obj.destroyed) return;
+            // A transform goes only with its object.
+            if (obj.destroyed || obj is Transform) return;
+            obj.destroyed = true;
             var go = obj as GameObject;
             var c = obj as Component;
-            obj.destroyed = true;
             if (go is not null)
             {
                 foreach (Transform child in go.transform) DestroyNow(child.gameObject);
@@ -299,7 +300,6 @@ namespace UnityEngine
                 go.transform.SetParentLocal(null);
                 objects.Remove(go);
             }
-            else if (c is Transform) c.destroyed = false;
             else if (c is not null) c.go.components.Remove(c);
         }
 
