@@ -74,7 +74,9 @@ public static class PlayScene
         foreach (string fx in new[] { "CFXM_ElectricGround", "FX Explosion Fireball Upward Medium Ver 2", "CycloneFire", "CycloneFire_right" })
             Asset(fx);
         Asset("_PLAYER/_JET/_JET3").AddComponent<SpriteRenderer>();
-        Label("count", Asset("_BOMB/BOMB0").transform, 0, 0).gameObject.AddComponent<TextMesh>();
+        GameObject bomb = new GameObject("BOMB0");
+        Label("count", bomb.transform, 0, 0).gameObject.AddComponent<TextMesh>();
+        Resources.Register("_BOMB/BOMB0", bomb);
         Resources.Register("hit", new AudioClip());
         Art("_PLAYER/_WHEEL/__WHEEL6");
         Art("_PLAYER/_BODY_SPRITE/body00");
@@ -84,10 +86,11 @@ public static class PlayScene
         missile.AddComponent<IGENEMY_CAR_FOE9_MISSILE>().Explosion = fireball;
         foreach (string dialog in new[] { "_SPIT_DIALOG", "_SPIT_DIALOG2" })
         {
-            GameObject bubble = Asset(dialog);
+            GameObject bubble = new GameObject(dialog);
             bubble.AddComponent<SpriteRenderer>();
             bubble.AddComponent<IGSpitDialog>();
             Label("text", bubble.transform, 0, 0);
+            Resources.Register(dialog, bubble);
         }
 
         new GameObject("IGState").AddComponent<IGState>();
@@ -143,7 +146,7 @@ public static class PlayScene
             GameObject g = Box(good, null, good == "_shape_110" ? -20 : -16, 10, 2, 2).gameObject;
             g.tag = "Shape";
             g.AddComponent<Rigidbody2D>();
-            g.AddComponent<IGShapeCollision>();
+            g.AddComponent<IGShapeCollision>().explosions = new[] { fireball };
         }
         Label("_billboard_loadage", null, -20, 18);
         Label("_billboard_carriage", null, -10, 18);

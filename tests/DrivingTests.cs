@@ -139,8 +139,9 @@ public class DrivingTests
         Engine.Frame();
         Assert.True(good.gameObject);
 
-        IGState.Status = PlayingStatus.playing;
-        good.GetComponent<IGShapeCollision>().explosions = new[] { PlayScene.Asset("boom") };
+        Scene.Click(Camera.main, "play");
+        Engine.RunSeconds(5);
+        Vector3 at = good.transform.position;
         Engine.Collide(good, wall, new Vector2(0, 60));
         Engine.Frame();
         Assert.True(good.gameObject);
@@ -148,7 +149,8 @@ public class DrivingTests
         Engine.Frame();
         Assert.False(good.gameObject);
         Assert.True(Scene.Find("_shape_110_piece"));
-        Assert.True(Scene.Find("boom(Clone)"));
+        Assert.Equal(at, Scene.Find("FX Explosion Fireball 3 Large(Clone)").transform.position);
+        Assert.Empty(Engine.Errors);
         Assert.Equal("500", Scene.Text("_billboard_loadage"));
 
         Engine.Collide(other, Scene.Find("EasyHill2DDeko").collider2D, Vector2.zero);

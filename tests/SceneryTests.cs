@@ -9,6 +9,7 @@ public class SceneryTests
     public void QueuedMessagesBecomeBubblesThatFadeAndFollowTheTruck()
     {
         Scene.Load();
+        Assert.False(Scene.Find("text")); // a prefab's parts are not in the scene
         IGState.SpitList.Enqueue("hello!");
         IGState.SpitList.Enqueue("a longer message");
         Engine.RunSeconds(3);

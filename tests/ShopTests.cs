@@ -135,6 +135,7 @@ public class ShopTests
         Assert.False(Scene.Find("bomb_ui"));
         Assert.Equal("0", GameObject.FindWithTag("BombUI").GetComponentInChildren<TextMesh>().text);
         Assert.Equal("BOMB0", GameObject.FindWithTag("BombUI").name);
+        Assert.Same(GameObject.FindWithTag("BombUI").transform, Scene.Find("count").transform.parent);
 
         GameObject player = IGState.getPlayer();
         player.transform.position = new Vector3(30, 2);
