@@ -13,7 +13,6 @@ namespace UnityEngine
         public bool isKinematic;
         public float gravityScale = 1;
         public float drag;
-        public float mass = 1;
         Vector2 force;
         float torque;
 
@@ -25,8 +24,8 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += force / mass * dt;
-                angularVelocity += torque / mass * dt;
+                velocity += force * dt;
+                angularVelocity += torque * dt;
                 float damp = 1 / (1 + dt * drag);
                 velocity *= damp;
                 angularVelocity *= damp;
