@@ -164,6 +164,15 @@ public static class PlayScene
         Sprite("_GameOverPanel_Background", gameOver.transform, 0, 0).GetComponent<SpriteRenderer>().enabled = false;
         foreach (string label in new[] { "1task", "2loss", "3reward", "4earning", "5grossincome", "Usersign" })
             Label("_GameOverPanel_" + label, gameOver.transform, 0, 0);
+        string[] buttons = { "_btn_next", "_btn_replay", "replay", "_ui_mainmenu", "jalleria_logo" };
+        for (int i = 0; i < buttons.Length; i++)
+            Box(buttons[i], gameOver.transform, 3 * i - 6, -3, 2, 1);
+
+        // NGUI's buttons, whose messages the host sends.
+        Make("btnReplay", panel.transform, 0, 0).AddComponent<btnReplay>();
+        Make("btnTestPlay", panel.transform, 0, 0).AddComponent<btnTestPlay>();
+        Make("btnNextLevel", panel.transform, 0, 0).AddComponent<btnNextLevel>();
+        Make("btnObjectsZoon", panel.transform, 0, 0).AddComponent<btnObjectsZoon>();
 
         GameObject bar = Make("navigationBar", panel.transform, 0, 9);
         bar.AddComponent<IGUINavigationBar>();
@@ -175,6 +184,9 @@ public static class PlayScene
         enemy.AddComponent<Rigidbody2D>();
         IGENEMY_CAR_FOE1 foe = enemy.AddComponent<IGENEMY_CAR_FOE1>();
         foe._body = Box("body", enemy.transform, 0, 0, 10, 4).gameObject;
+        Sprite("door", foe._body.transform, 1, 0);
+        foe._sprite_subhealth = new Sprite { name = "foe1_subhealth" };
+        foe._sprite_injured = new Sprite { name = "foe1_injured" };
         foe._avatar = Sprite("avatar_foe1", enemy.transform, 0, 0);
         foe._avatar.SetActive(false);
         Make("groundCheck", enemy.transform, 0, -4.5f);

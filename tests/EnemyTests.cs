@@ -6,10 +6,7 @@ public class EnemyTests
 {
     static IGENEMY_CAR_FOE1 Foe1()
     {
-        IGENEMY_CAR_FOE1 foe = Scene.Find("ENEMY_CAR_FOE1").GetComponent<IGENEMY_CAR_FOE1>();
-        foe._sprite_subhealth = new Sprite { name = "subhealth" };
-        foe._sprite_injured = new Sprite { name = "injured" };
-        return foe;
+        return Scene.Find("ENEMY_CAR_FOE1").GetComponent<IGENEMY_CAR_FOE1>();
     }
 
     static string BodySprite(IGENEMY_CAR_FOE1 foe)
@@ -30,11 +27,10 @@ public class EnemyTests
         Assert.Equal(-1, foe._body.transform.localScale.x);
         Assert.True(foe.rigidbody2D.velocity.x < 0);
 
-        PlayScene.Sprite("door", foe._body.transform, 1, 0);
         for (int hit = 0; hit < 13; hit++) foe.TakeDamage();
-        Assert.Equal("subhealth", BodySprite(foe));
+        Assert.Equal("foe1_subhealth", BodySprite(foe));
         for (int hit = 0; hit < 4; hit++) foe.TakeDamage();
-        Assert.Equal("injured", BodySprite(foe));
+        Assert.Equal("foe1_injured", BodySprite(foe));
         for (int hit = 0; hit < 8; hit++) foe.TakeDamage();
         Engine.Frame();
         Assert.False(foe);
@@ -52,7 +48,7 @@ public class EnemyTests
         foe._health = 25;
         Engine.Collide(foe.collider2D, PlayScene.Box("Player", null, 50, 0, 1, 1), Vector2.zero);
         Assert.Equal(24, foe._health);
-        Assert.Equal("subhealth", BodySprite(foe));
+        Assert.Equal("foe1_subhealth", BodySprite(foe));
         Engine.RunSeconds(0.5f);
         Assert.Equal(Vector2.zero, foe.rigidbody2D.velocity);
 

@@ -72,7 +72,6 @@ public class GameOverTests
     {
         Scene.Load();
         IGState.initLevelIndex();
-        PlayScene.Box("_btn_next", Scene.Find("ControlPanel").transform, -2, 6, 1, 1);
         GameObject player = IGState.getPlayer();
 
         Scene.Click(Scene.Ui, "_btn_next");
@@ -84,18 +83,15 @@ public class GameOverTests
         foreach (string button in new[] { "_btn_replay", "replay" })
         {
             player = IGState.getPlayer();
-            PlayScene.Box(button, Scene.Find("ControlPanel").transform, -2, 6, 1, 1);
             Scene.Click(Scene.Ui, button);
             Assert.False(player);
             Assert.True(IGState.getPlayer());
             Assert.Equal(1, Application.loadedLevel);
         }
 
-        PlayScene.Box("jalleria_logo", Scene.Find("ControlPanel").transform, -2, 6, 1, 1);
         Scene.Click(Scene.Ui, "jalleria_logo");
         Assert.Equal(new[] { "http://studio.example/page" }, Engine.Urls);
 
-        PlayScene.Box("_ui_mainmenu", Scene.Find("ControlPanel").transform, -2, 4, 1, 1);
         Scene.Click(Scene.Ui, "_ui_mainmenu");
         Assert.Equal(0, Application.loadedLevel);
         Assert.False(IGState.getPlayer());
@@ -104,24 +100,21 @@ public class GameOverTests
     [Fact]
     public void NguiButtonsReplayAdvanceAndToggleZoom()
     {
-        Scene.Load();
-        IGManager.Instance.Gameover();
-        GameObject replay = new GameObject("btnReplay");
-        replay.AddComponent<btnReplay>();
-        replay.AddComponent<btnTestPlay>();
-        GameObject next = new GameObject("btnNextLevel");
-        next.AddComponent<btnNextLevel>();
-        next.AddComponent<btnObjectsZoon>();
-        Engine.Frame();
-
-        replay.SendMessage("OnClick");
-        Assert.False(Scene.Find("_GameOverPanel_Background").GetComponent<SpriteRenderer>().enabled);
+        foreach (string button in new[] { "btnReplay", "btnTestPlay" })
+        {
+            Scene.Load();
+            IGManager.Instance.Gameover();
+            Assert.True(Scene.Find("_GameOverPanel_Background").GetComponent<SpriteRenderer>().enabled);
+            Scene.Find(button).SendMessage("OnClick");
+            Assert.False(Scene.Find("_GameOverPanel_Background").GetComponent<SpriteRenderer>().enabled);
+        }
         IGState._gameScore = 5;
-        next.SendMessage("OnClick");
+        Scene.Find("btnNextLevel").SendMessage("OnClick");
         Assert.Equal(0, IGState._gameScore);
-        next.SendMessage("OnActivate", true);
+        GameObject zoom = Scene.Find("btnObjectsZoon");
+        zoom.SendMessage("OnActivate", true);
         Assert.True(IGState.IsZoonOut);
-        next.SendMessage("OnActivate", false);
+        zoom.SendMessage("OnActivate", false);
         Assert.False(IGState.IsZoonOut);
         Assert.Empty(Engine.Errors);
     }
