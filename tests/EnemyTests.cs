@@ -20,7 +20,7 @@ public class EnemyTests
     {
         Scene.Load();
         IGENEMY_CAR_FOE1 foe = Foe1();
-        Assert.Equal(Scene.Find("navigationBar").transform, foe._avatar.transform.parent);
+        Assert.Same(Scene.Find("navigationBar").transform, foe._avatar.transform.parent);
         Assert.True(foe._avatar.activeSelf);
         Engine.RunSeconds(0.5f);
         Assert.False(foe.facingRight);

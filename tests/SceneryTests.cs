@@ -89,7 +89,7 @@ public class SceneryTests
         Assert.Equal("c", foe._body.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(new Vector3(-9, -3.7f), boss._wheelfront.transform.localPosition);
         Assert.Equal(new Vector3(5, -5.2f), boss._wheelback.transform.localPosition);
-        Assert.Equal(boss.transform, boss._wheelback.transform.parent);
+        Assert.Same(boss.transform, boss._wheelback.transform.parent);
         Input.SetAxis("Horizontal", 1);
         Engine.Run(3);
         Assert.True(boss.facingRight);

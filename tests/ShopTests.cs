@@ -131,7 +131,7 @@ public class ShopTests
         GameObject jet = GameObject.FindWithTag("PlayerJet");
         Assert.Equal("_JET3(Clone)", jet.name);
         Assert.Equal(new Vector3(-5, 0), jet.transform.localPosition);
-        Assert.Equal(IGState.getPlayer().transform, jet.transform.parent);
+        Assert.Same(IGState.getPlayer().transform, jet.transform.parent);
         Assert.False(Scene.Find("bomb_ui"));
         Assert.Equal("0", GameObject.FindWithTag("BombUI").GetComponentInChildren<TextMesh>().text);
         Assert.Equal("BOMB0", GameObject.FindWithTag("BombUI").name);
