@@ -147,7 +147,7 @@ public class IGControlPanel : MonoBehaviour
     {
         foreach (Touch touch in Input.touches)
         {
-            inputPos = _camera.ScreenToWorldPoint(Input.touches[0].position);
+            inputPos = _camera.ScreenToWorldPoint(touch.position);
             inputPos.z = 0;
             if (touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled)
             {
@@ -155,6 +155,11 @@ public class IGControlPanel : MonoBehaviour
                 if (hit.collider != null)
                 {
                     button = hit.transform;
+                    // On a device the mouse follows the touch, so the handle drags as with a click.
+                    if (hit.collider.name == "carstalls")
+                    {
+                        StartCoroutine(DragObject(hit.collider.gameObject));
+                    }
 
                     button.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
                 }
@@ -172,6 +177,7 @@ public class IGControlPanel : MonoBehaviour
                 // Dispatches the object chosen when the touch began, not the one under the finger
                 // at release.
                 ButtonUp(button);
+                button.transform.localScale = new Vector3(1, 1, 1);
             }
         }
     }

@@ -79,7 +79,7 @@ public class IGInputMainManager : MonoBehaviour
         {
             yield return 0;
         }
-        button.transform.localScale = button.transform.localScale * 0.8f;
+        button.transform.localScale = new Vector3(1, 1, 1);
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class IGInputMainManager : MonoBehaviour
     {
         foreach (Touch touch in Input.touches)
         {
-            inputPos = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+            inputPos = Camera.main.ScreenToWorldPoint(touch.position);
             inputPos.z = 0;
             // Only a newly began touch picks a target. Ended or canceled touches release it.
             if (touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled)
@@ -187,6 +187,10 @@ public class IGInputMainManager : MonoBehaviour
                 {
 
                     button = hit.transform;
+                    if (hit.collider.tag == "Shape")
+                    {
+                        StartCoroutine(DragObject(hit.transform.gameObject));
+                    }
 
                     button.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
                 }

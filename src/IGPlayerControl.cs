@@ -150,8 +150,8 @@ public class IGPlayerControl : MonoBehaviour {
 			}
 			
 		}
-		// After 30 checks of 0.2 s (about 6 s) the flag clears even if the effect object still
-		// exists.
+		// After 30 checks of 0.2 s (about 6 s) the effect is removed and the flag clears.
+		Destroy(_explosion);
 		_isMagicEffect = false;
 		
 	}

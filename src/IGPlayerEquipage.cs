@@ -134,8 +134,6 @@ public class IGPlayerEquipage : MonoBehaviour {
 	void Awake () 
 	{
 		
-		// Armor level is reset to 0 in the saved state on every Awake, before it is read back.
-		set_upgrades_armorlevel(0);
 		StartCoroutine(keepAlive());
 		_armor = new Upgrades();
 		print("000-------------------------------");

@@ -146,7 +146,7 @@ public class IGPlayerEquipageManager : MonoBehaviour {
     }
 
     public void DestoryPlayer () {
-        HingeJoint[] hinges = _Player.GetComponentsInChildren<HingeJoint>();
+        HingeJoint2D[] hinges = _Player.GetComponentsInChildren<HingeJoint2D>();
         for (int i = 0; i < hinges.Length; i++ ) {
             Destroy(hinges[i]);
         }
@@ -157,12 +157,12 @@ public class IGPlayerEquipageManager : MonoBehaviour {
         _wheelBack.transform.parent  = null;
         _wheelFront.transform.parent = null;
 
-        HingeJoint hf = _wheelFront.GetComponent<HingeJoint>();
+        HingeJoint2D hf = _wheelFront.GetComponent<HingeJoint2D>();
         if (hf) {
             Destroy(hf);
         }
 
-        HingeJoint hb = _wheelBack.GetComponent<HingeJoint>();
+        HingeJoint2D hb = _wheelBack.GetComponent<HingeJoint2D>();
         if (hb) {
             Destroy(hb);
         }

@@ -165,6 +165,14 @@ public class IGShopManager : MonoBehaviour
 
         int _rubb = IGState.getRubies();
         IGBombs _bomb = IGPlayerEquipage.Instance.bombs1_bomb;
+        if (_bombName == "_bomb2")
+            _bomb = IGPlayerEquipage.Instance.bombs2_fragBomb;
+        else if (_bombName == "_bomb3")
+            _bomb = IGPlayerEquipage.Instance.bombs3_heBomb;
+        else if (_bombName == "_bomb4")
+            _bomb = IGPlayerEquipage.Instance.bombs4_clusterBomb;
+        else if (_bombName == "_bomb5")
+            _bomb = IGPlayerEquipage.Instance.bombs5_embBomb;
         int _price = _bomb._price;
         // Affordability is only checked against rubies; gold is not considered.
         if (_rubb >= _price)

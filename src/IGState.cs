@@ -275,7 +275,7 @@ public class IGState : MonoBehaviour
     public static void setTotalPriceFinally(int count)
     {
         IGPlayerDataManager.Instance.SetInt("_TotalPrice_Finally", count);
-        MonoBehaviour.print(String.Format("_TotalPrice_Finally={0},count={0}", getTotalPriceFinally(),count));
+        MonoBehaviour.print(String.Format("_TotalPrice_Finally={0},count={1}", getTotalPriceFinally(),count));
     }
 
     /// <summary>

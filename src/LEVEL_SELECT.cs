@@ -6,8 +6,8 @@ using UnityEngine;
 public class LEVEL_SELECT : MonoBehaviour {
 	public GameObject _item;
 	
-	Color locked = new Color(212/225f, 202/225f, 162/225f);
-	Color passed = new Color(255/225f, 204/225f, 0);
+	Color locked = new Color(212/255f, 202/255f, 162/255f);
+	Color passed = new Color(255/255f, 204/255f, 0);
 	// Use this for initialization
 	void Start () {
 		Color _color = locked;

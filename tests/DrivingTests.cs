@@ -166,22 +166,44 @@ public class DrivingTests
         Scene.Find("InputManager").GetComponent<IGInputMainManager>().useTouch = true;
         Transform handle = Scene.Find("carstalls").transform, play = Scene.Find("play").transform;
 
-        Touch(Scene.Ui, handle.position, TouchPhase.Began);
-        Assert.Equal(0.8f, handle.localScale.x, 3);
-        Touch(Scene.Ui, handle.position, TouchPhase.Ended);
-        Assert.Equal(0, IGPlayerControl.Instance._forward);
+        // A second finger presses the button under it, not the one under the first finger.
+        Transform left = Scene.Find("_rotate_left").transform;
+        Touch(At(Scene.Ui, new Vector3(10, 505), TouchPhase.Stationary), At(Scene.Ui, left.position, TouchPhase.Began));
+        Assert.Equal(0.8f, left.localScale.x, 3);
+        Touch(At(Scene.Ui, left.position, TouchPhase.Ended));
+        Assert.Equal(1, left.localScale.x, 3);
 
-        Touch(Camera.main, play.position, TouchPhase.Began);
+        Vector3 at = handle.position;
+        Touch(At(Scene.Ui, at, TouchPhase.Began));
+        Assert.Equal(0.8f, handle.localScale.x, 3);
+        Touch(At(Scene.Ui, at + new Vector3(0, 8), TouchPhase.Moved));
+        Touch(At(Scene.Ui, at + new Vector3(0, 8), TouchPhase.Ended));
+        Assert.Equal(1, handle.localScale.x, 3);
+        Assert.Equal(1, IGPlayerControl.Instance._forward);
+
+        Touch(At(Camera.main, new Vector3(-20, 10), TouchPhase.Began));
+        Touch(At(Camera.main, new Vector3(-11, 2), TouchPhase.Moved));
+        Touch(At(Camera.main, new Vector3(-11, 2), TouchPhase.Ended));
+        Assert.Single(IGState.GoodsList);
+
+        Touch(At(Camera.main, play.position, TouchPhase.Began));
         Assert.Equal(0.8f, play.localScale.x, 3);
-        Touch(Camera.main, play.position, TouchPhase.Ended);
+        Touch(At(Camera.main, play.position, TouchPhase.Ended));
         Assert.Equal(1, play.localScale.x, 3);
         Engine.RunSeconds(6);
         Assert.Equal(PlayingStatus.playing, IGState.Status);
     }
 
-    static void Touch(Camera cam, Vector3 at, TouchPhase phase)
+    static Touch At(Camera cam, Vector3 at, TouchPhase phase)
     {
-        Input.touches = new[] { new Touch { position = cam.WorldToScreenPoint(at), phase = phase } };
+        return new Touch { position = cam.WorldToScreenPoint(at), phase = phase };
+    }
+
+    // On a device Unity also moves the mouse with the first touch.
+    static void Touch(params Touch[] touches)
+    {
+        Input.SetMouse(touches[0].position, touches[0].phase != TouchPhase.Ended);
+        Input.touches = touches;
         Engine.Frame();
     }
 

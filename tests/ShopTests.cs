@@ -62,6 +62,7 @@ public class ShopTests
         Assert.True(Clickable("_bomb1"));
         Assert.Equal("_bomb2_01", Icon("_bomb2"));
         Assert.Equal("_bomb3_02", Icon("_bomb3"));
+        Assert.Equal("_bomb4_00", Icon("_bomb4"));
         Assert.Equal(0, Scene.Find("_bomb3").GetComponentInChildren<TextMesh>().color.a);
     }
 
@@ -84,6 +85,10 @@ public class ShopTests
         shop._armor._level = 7;
         shop.buy_upgrades_armor();
         Assert.Equal(-2500, IGState.getRubies());
+        Assert.Equal(5, shop.get_upgrades_armorlevel());
+
+        // The bought armor is kept when the shop's scene wakes again.
+        new GameObject("_PlayerConfig").AddComponent<IGPlayerEquipage>();
         Assert.Equal(5, shop.get_upgrades_armorlevel());
     }
 

@@ -81,6 +81,7 @@ public class StateTests
         Scene.Click(Camera.main, "play");
         Engine.RunSeconds(5);
 
+        Assert.Equal(Vector3.one, Scene.Find("play").transform.localScale);
         Assert.InRange(Camera.main.orthographicSize, 36, 36.1f);
         Assert.Equal(60, Camera.main.transform.position.x, 3);
         Assert.Equal(PlayingStatus.playing, IGState.Status);
