@@ -149,7 +149,5 @@ namespace UnityEngine
         public Vector2 connectedAnchor;
     }
 
-    public sealed class HingeJoint : Component { }
-
     public sealed class ConstantForce : Behaviour { }
 }
