@@ -9,9 +9,9 @@ public class IGBackground : MonoBehaviour {
 	void Start () {
 		
 		_player = GameObject.Find("_Player");
-		StartCoroutine (FlashingOffset());
+		StartCoroutine (RecycleTiles());
 	}
-	private IEnumerator FlashingOffset()
+	private IEnumerator RecycleTiles()
 	{
 		while (true)
 		{

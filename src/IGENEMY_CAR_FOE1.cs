@@ -46,14 +46,14 @@ public class IGENEMY_CAR_FOE1 : MonoBehaviour {
 	}
 	private IEnumerator catchPlayer()
 	{ 
-		float _x = 0;
-		Vector3 _y = new Vector3();
+		float _angle = 0;
+		Vector3 _axis = new Vector3();
 		while (true)
 		{
 			yield return new WaitForSeconds(0.1f);
 			// Reads the car's tilt as an angle in degrees (0..360), which is used below for
 			// self-righting.
-			transform.rotation.ToAngleAxis(out _x, out _y);
+			transform.rotation.ToAngleAxis(out _angle, out _axis);
 			if (_player==null){
 				continue;
 			}
@@ -88,11 +88,11 @@ public class IGENEMY_CAR_FOE1 : MonoBehaviour {
 			// Tilted between 60 and 300 degrees counts as flipped over, so torque is applied to
 			// roll the car back. Near upright the spin is damped to a third on each 0.1s tick.
 			// Exactly 60 or 300 gets neither.
-			if (_x>60&&_x<300)
+			if (_angle>60&&_angle<300)
 			{
 				rigidbody2D.AddTorque(-2500);
 			}
-			if (_x<60||_x>300)
+			if (_angle<60||_angle>300)
 			{
 				rigidbody2D.angularVelocity = rigidbody2D.angularVelocity/3;
 			}

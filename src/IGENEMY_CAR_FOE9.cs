@@ -100,12 +100,12 @@ public class IGENEMY_CAR_FOE9 : MonoBehaviour {
 	}
 	private IEnumerator catchPlayer()
 	{ 
-		float _x = 0;
-		Vector3 _y = new Vector3();
+		float _angle = 0;
+		Vector3 _axis = new Vector3();
 		while (true)
 		{
 			yield return new WaitForSeconds(0.1f);
-			transform.rotation.ToAngleAxis(out _x, out _y);
+			transform.rotation.ToAngleAxis(out _angle, out _axis);
 			if (_player==null){
 				continue;
 			}
@@ -139,11 +139,11 @@ public class IGENEMY_CAR_FOE9 : MonoBehaviour {
 				}
 					
 			}
-			if (_x>60&&_x<300)
+			if (_angle>60&&_angle<300)
 			{
 				rigidbody2D.AddTorque(-2500);
 			}
-			if (_x<60||_x>300)
+			if (_angle<60||_angle>300)
 			{
 				rigidbody2D.angularVelocity = rigidbody2D.angularVelocity/3;
 			}

@@ -25,7 +25,7 @@ public class IGENEMY_CAR_FOE9_MISSILE : MonoBehaviour {
 		// Farther than 10 units from the player, the missile starts a new straight chase leg at
 		// double speed aimed at the player's current position. Within 10 units it explodes.
 		if (Vector2.Distance(transform.position, target.position)>10){
-			_pp();
+			flyToTarget();
 		}else {
 			GameObject go1 = (GameObject)Instantiate(Explosion);
 			go1.transform.position = transform.position;
@@ -33,7 +33,7 @@ public class IGENEMY_CAR_FOE9_MISSILE : MonoBehaviour {
 			Destroy(gameObject);
 		}
 	}
-	private void _pp()
+	private void flyToTarget()
 	{
 		// The args table and position array are reused for every leg, so they are cleared or
 		// overwritten before each call.

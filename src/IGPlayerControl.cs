@@ -38,7 +38,7 @@ public class IGPlayerControl : MonoBehaviour {
 	public GameObject wheelback;
 	private HingeJoint2D front ;
 	private HingeJoint2D back ;
-	private JointMotor2D m;
+	private JointMotor2D motor;
 	public float _forward ;
 	public float _ratate ;
 	private bool _isSwipe = false;
@@ -79,8 +79,8 @@ public class IGPlayerControl : MonoBehaviour {
 		return Camera.main;
 	}
 	void Start () {
-		m = new JointMotor2D();
-		m.maxMotorTorque=10000;
+		motor = new JointMotor2D();
+		motor.maxMotorTorque=10000;
 		print(" IGPlayerControl start ");
 		StartCoroutine(init());
 

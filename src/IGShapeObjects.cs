@@ -9,10 +9,10 @@ public class IGShapeObjects : MonoBehaviour {
     public Transform player;
 	// Use this for initialization
 	void Start () {
-        StartCoroutine(FlashingOffset());
+        StartCoroutine(RemovePassedObjects());
 	}
 
-    IEnumerator FlashingOffset()
+    IEnumerator RemovePassedObjects()
     {
         while (true)
         {

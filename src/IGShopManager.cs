@@ -199,7 +199,7 @@ public class IGShopManager : MonoBehaviour
             _textmesh.color = new Color32(255, 255, 255, 0);
         }
     }
-    private void seBbomb(int i)
+    private void setBomb(int i)
     {
         GameObject goItem = GameObject.Find("_bomb" + i);
         print(" _bomb =" + goItem);
