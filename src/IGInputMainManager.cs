@@ -89,7 +89,7 @@ public class IGInputMainManager : MonoBehaviour
     /// <param name="btn">Number btn.</param>
     public IEnumerator DragObject(GameObject btn)
     {
-        Camera mainCamera = Camera.main.camera;
+        Camera mainCamera = Camera.main;
 
         while (Input.GetMouseButton(0))
         {

@@ -226,7 +226,6 @@ public class IGPlayerControl : MonoBehaviour {
 	}
 	int TauntRandom()
 	{
-		int i = UnityEngine.Random.Range(0,0);
-		return i ;
+		return UnityEngine.Random.Range(0,0);
 	}
 }

@@ -412,9 +412,7 @@ public class IGPlayerEquipage : MonoBehaviour {
 	}
 	public int get_upgrades_armorlevel()
 	{
-		int _level = IGState.getInt("_upgrades_armor");
-
-		return _level;
+		return IGState.getInt("_upgrades_armor");
 	}
 	public Upgrades get_upgrades_armor()
 	{
@@ -512,9 +510,7 @@ public class IGPlayerEquipage : MonoBehaviour {
 	}
 	public int get_upgrades_wheellevel()
 	{
-		int _level = IGState.getInt("_upgrades_wheel");
-
-		return _level;
+		return IGState.getInt("_upgrades_wheel");
 	}
 	
 	//引擎
@@ -524,9 +520,7 @@ public class IGPlayerEquipage : MonoBehaviour {
 	}
 	public int get_upgrades_enginelevel()
 	{
-		int _level = IGState.getInt("_upgrades_engine");
-		
-		return _level;
+		return IGState.getInt("_upgrades_engine");
 	}
 
 	//喷气
@@ -536,9 +530,7 @@ public class IGPlayerEquipage : MonoBehaviour {
 	}
 	public int get_upgrades_jetlevel()
 	{
-		int _level = IGState.getInt("_upgrades_jet");
-		
-		return _level;
+		return IGState.getInt("_upgrades_jet");
 	}
 
 

@@ -36,7 +36,6 @@ public class IGPlayerEquipageManager : MonoBehaviour {
         _wheelFront     = GameObject.FindWithTag("PlayerWheelFront");
         _playerJet           = GameObject.FindWithTag("PlayerJet");
         _playerPipe           = GameObject.FindWithTag("PlayerPipe");
-        float playerSpawnStart = Time.time;
         // setBody reads health and armor from IGPlayerEquipage, so these resets must run before
         // it.
         IGPlayerEquipage.Instance.set_player_health(0);
@@ -183,7 +182,7 @@ public class IGPlayerEquipageManager : MonoBehaviour {
             Rigidbody2D rb = BodyPieces[i].AddComponent<Rigidbody2D>();
             // rd.Next excludes its upper bound, so x lies in [-1, 0.99] and y in [0, 0.99], scaled
             // by 3000. Pieces never get a downward push.
-            rb.AddForceAtPosition(new Vector2((float)rd.Next(-100, 100) / 100, (float)rd.Next(0, 100) / 100) * 3000, (Vector2)BodyPieces[i].transform.position);
+            rb.AddForceAtPosition(new Vector2((float)rd.Next(-100, 100) / 100, (float)rd.Next(0, 100) / 100) * 3000, BodyPieces[i].transform.position);
         }
 
         GameObject body = GameObject.FindWithTag("PlayerBody");

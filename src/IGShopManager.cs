@@ -163,7 +163,6 @@ public class IGShopManager : MonoBehaviour
         }
         //else notONWED or not select;
 
-        int _rubb = IGState.getRubies();
         IGBombs _bomb = IGPlayerEquipage.Instance.bombs1_bomb;
         if (_bombName == "_bomb2")
             _bomb = IGPlayerEquipage.Instance.bombs2_fragBomb;
@@ -173,9 +172,8 @@ public class IGShopManager : MonoBehaviour
             _bomb = IGPlayerEquipage.Instance.bombs4_clusterBomb;
         else if (_bombName == "_bomb5")
             _bomb = IGPlayerEquipage.Instance.bombs5_embBomb;
-        int _price = _bomb._price;
         // Affordability is only checked against rubies; gold is not considered.
-        if (_rubb >= _price)
+        if (IGState.getRubies() >= _bomb._price)
         {
             SpriteRenderer _sprit = goItem.GetComponent<SpriteRenderer>();
             _sprit.sprite = Resources.Load<Sprite>

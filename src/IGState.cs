@@ -134,8 +134,6 @@ public class IGState : MonoBehaviour
             _cam.orthographicSize += 0.1f;
             yield return 1;
         }
-        Vector2 velocity = Vector2.zero;
-        float smoothTime = 10.0f;
         // This always takes exactly 60 frames. X grows by 1 only while below 64, so the camera
         // moves at most 60 units and stops just past 64.
         for (int i = 0; i < 60; i++)
@@ -208,8 +206,7 @@ public class IGState : MonoBehaviour
 
     public static Sprite SpriteLoad(string spriteName)
     {
-        Sprite go = Resources.Load<Sprite>(spriteName);
-        return go;
+        return Resources.Load<Sprite>(spriteName);
     }
 
 
@@ -218,8 +215,7 @@ public class IGState : MonoBehaviour
     /// </summary>
     public static int getRubies()
     {
-        int rubies = IGPlayerDataManager.Instance.GetInt("rubies");
-        return rubies;
+        return IGPlayerDataManager.Instance.GetInt("rubies");
     }
 
     /// <summary>
@@ -240,8 +236,7 @@ public class IGState : MonoBehaviour
     /// </summary>
     public static int getGolden()
     {
-        int golden = IGPlayerDataManager.Instance.GetInt("golden");
-        return golden;
+        return IGPlayerDataManager.Instance.GetInt("golden");
     }
 
     /// <summary>
@@ -283,24 +278,21 @@ public class IGState : MonoBehaviour
     /// </summary>
     public static int getTotalPrice()
     {
-        int count = IGPlayerDataManager.Instance.GetInt("_TotalPrice");
-        return count;
+        return IGPlayerDataManager.Instance.GetInt("_TotalPrice");
     }
     /// <summary>
     /// 总付账
     /// </summary>
     public static int getTotalPriceFinally()
     {
-        int count = IGPlayerDataManager.Instance.GetInt("_TotalPrice_Finally");
-        return count;
+        return IGPlayerDataManager.Instance.GetInt("_TotalPrice_Finally");
     }
     /// <summary>
     /// 获取当前关卡。
     /// </summary>
     public static int getLevelIndex()
     {
-        int index = IGPlayerDataManager.Instance.GetInt("_levelIndex");
-        return index;
+        return IGPlayerDataManager.Instance.GetInt("_levelIndex");
     }
 
     public static void setLevelIndex(int i)
@@ -334,8 +326,7 @@ public class IGState : MonoBehaviour
     /// </summary>
     public static int getInt(string key)
     {
-        int value = IGPlayerDataManager.Instance.GetInt(key);
-        return value;
+        return IGPlayerDataManager.Instance.GetInt(key);
     }
     /// <summary>
     /// 记录基础记录
@@ -370,8 +361,7 @@ public class IGState : MonoBehaviour
     public static GameObject loadObject(string objectPaths)
     {
         // Resources.Load returns null for an unknown path, and Instantiate then throws.
-        GameObject _obj = (GameObject)Instantiate(Resources.Load(objectPaths));
-        return _obj;
+        return (GameObject)Instantiate(Resources.Load(objectPaths));
     }
 
 
