@@ -151,7 +151,7 @@ public class IGControlPanel : MonoBehaviour
             inputPos.z = 0;
             if (touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled)
             {
-                hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 0.1f, mask);
+                hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), IGState.RayDistince, mask);
                 if (hit.collider != null)
                 {
                     button = hit.transform;

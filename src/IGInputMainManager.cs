@@ -182,7 +182,7 @@ public class IGInputMainManager : MonoBehaviour
             // Only a newly began touch picks a target. Ended or canceled touches release it.
             if (touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled)
             {
-                hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 0.1f, mask);
+                hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), IGState.RayDistince, mask);
                 if (hit.collider != null)
                 {
 
